@@ -40,12 +40,6 @@ public class Level
         PowerBar = Add<Slider>(Make("PowerBar", parent: ui));
         PuzzleText = Add<TextMeshProUGUI>(Make("PuzzleText", parent: ui));
         Add<UIController>(ui, ("staminaSlider", StaminaBar));
-        Popup = Make("ItemPopup", parent: ui);
-        Make("Frame", parent: Popup);
-        Add<Image>(Make("Item", parent: Popup));
-        Add<ClosePopup>(Popup).gameObject.SetActive(false);
-        PuzzleUI = Make("PuzzleUI", parent: ui);
-        Add<ClosePopup>(PuzzleUI).gameObject.SetActive(false);
         Animator transition = Add<Animator>(Make("Transition", parent: ui));
 
         GameObject player = Make("Player");
@@ -58,6 +52,14 @@ public class Level
         Add<LightController>(Flashlight.gameObject, ("slider", PowerBar));
         Add<OnInteractable>(Add<Collider2D>(Make("Reach", parent: player)).gameObject);
         Player = Add<PlayerController>(player, ("spawnPoint", spawnPoint.transform), ("teleport", Clip("teleport")));
+
+        // the popups update after the player's reach, so the E that closes the puzzle UI does not open it again
+        Popup = Make("ItemPopup", parent: ui);
+        Make("Frame", parent: Popup);
+        Add<Image>(Make("Item", parent: Popup));
+        Add<ClosePopup>(Popup).gameObject.SetActive(false);
+        PuzzleUI = Make("PuzzleUI", parent: ui);
+        Add<ClosePopup>(PuzzleUI).gameObject.SetActive(false);
 
         PuzzleBase1 puzzleBase = Interactable<PuzzleBase1>("PuzzleBase1", 12,
             ("puzzleCompleteSound", Clip("puzzle complete")), ("transition", transition), ("text", PuzzleText));
