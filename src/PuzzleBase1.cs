@@ -28,7 +28,6 @@ public class PuzzleBase1 : Interactable
     public override void Interact(PlayerController player)
     {
         base.Interact(player);
-        UpdateUI();
 
         // if the player has one or more pieces, add one take one from the player
         if (player.puzzlePieces >= 1)
@@ -46,6 +45,8 @@ public class PuzzleBase1 : Interactable
         {
             Debug.Log("You don't have any puzzle pieces!");
         }
+
+        UpdateUI();
     }
 
     public void UpdateUI()
