@@ -31,6 +31,15 @@ public class JobTests
         return Math.Abs(PlayerAt.x - x);
     }
 
+    private void FrozenUntilEClosesIt(GameObject popup)
+    {
+        Assert.True(popup.activeSelf);
+        Assert.Equal(0f, Walked("D 10"));
+        level.Run("E");
+        Assert.False(popup.activeSelf);
+        Assert.Equal(0.6f, Walked("D 10"), 3);
+    }
+
     private static void Turned(float angle, Transform transform)
     {
         Quaternion expected = Quaternion.AngleAxis(angle, Vector3.forward);
@@ -120,12 +129,8 @@ public class JobTests
         Assert.True(level.Chest1 == null);
         Assert.Equal(1, level.Player.puzzlePieces);
         Assert.Equal("0/3Picture Pieces\nIn Inventory : 1\n", level.PuzzleText.text);
-        Assert.True(level.Popup.activeSelf);
         Assert.Equal("Chest1 sprite", level.Popup.transform.GetChild(1).GetComponent<Image>().sprite.name);
-        Assert.Equal(0f, Walked("D 10"));
-        level.Run("E");
-        Assert.False(level.Popup.activeSelf);
-        Assert.Equal(0.6f, Walked("D 10"), 3);
+        FrozenUntilEClosesIt(level.Popup);
     }
 
     [Fact]
@@ -161,11 +166,7 @@ public class JobTests
     public void PuzzleBoardOpensFrozenAndClosesWithE()
     {
         Play("D 250", "E");
-        Assert.True(level.PuzzleUI.activeSelf);
-        Assert.Equal(0f, Walked("D 10"));
-        level.Run("E");
-        Assert.False(level.PuzzleUI.activeSelf);
-        Assert.Equal(0.6f, Walked("D 10"), 3);
+        FrozenUntilEClosesIt(level.PuzzleUI);
     }
 
     [Fact]
