@@ -59,7 +59,7 @@ public class LightController : MonoBehaviour
             UpdateSliderUI();
         }
 
-        if (Input.GetKeyUp(KeyCode.Space))
+        if (Input.GetKeyUp(KeyCode.Space) && canGenerate)
         {
             playerController.canMove = true;
             playerController.CheckSprint();
