@@ -20,7 +20,7 @@ public class CamFollower : MonoBehaviour
         if (target)
         {
             transform.position =
-                Vector3.Lerp(transform.position, target.position, 0.01f) + new Vector3(0, 0, -10);
+                Vector3.Lerp(transform.position, target.position + new Vector3(0, 0, -10), 0.01f);
         }
     }
 }
