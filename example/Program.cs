@@ -90,6 +90,7 @@ public class Level
         Add<EnemyController>(Enemy, ("waypoints", waypoints), ("soundJumpscare", Clip("jumpscare")));
 
         Camera = Make("Main Camera", 0, 0);
+        Camera.transform.position = new Vector3(0, 0, -10);
         Add<Camera>(Camera);
         Add<CamFollower>(Camera, ("target", player.transform));
     }
@@ -98,7 +99,7 @@ public class Level
     public void Run(string command)
     {
         string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        KeyCode[] keys = words[0] == "-" ? Array.Empty<KeyCode>() : words[0].Split('+').Select(Enum.Parse<KeyCode>).ToArray();
+        KeyCode[] keys = words.Length == 0 || words[0] == "-" ? Array.Empty<KeyCode>() : words[0].Split('+').Select(Enum.Parse<KeyCode>).ToArray();
         for (int i = words.Length > 1 ? int.Parse(words[1]) : 1; i > 0 && !Engine.quit; i--)
         {
             Engine.Frame(keys);

@@ -34,6 +34,7 @@ public class JobTests
     private void FrozenUntilEClosesIt(GameObject popup)
     {
         Assert.True(popup.activeSelf);
+        level.Run("Space");
         Assert.Equal(0f, Walked("D 10"));
         level.Run("E");
         Assert.False(popup.activeSelf);
@@ -261,12 +262,14 @@ public class JobTests
         level.Run("D 50");
         Assert.Equal(1080 / 200f, level.Camera.GetComponent<Camera>().orthographicSize);
         Assert.InRange(level.Camera.transform.position.x, 0.1f, PlayerAt.x - 1);
+        Assert.Equal(-10f, level.Camera.transform.position.z, 3);
     }
 
     [Fact]
     public void EscapeQuits()
     {
         level.Run("D");
+        level.Run(" ");
         Assert.False(Engine.quit);
         level.Run("Escape");
         Assert.True(Engine.quit);
@@ -280,6 +283,9 @@ public class JobTests
         UIController made = Singleton<UIController>.Instance;
         Assert.Equal("(singleton) UIController", made.gameObject.name);
         Assert.Same(made, Singleton<UIController>.Instance);
+        UnityEngine.Object.Destroy(made.gameObject);
+        Engine.Frame();
+        Assert.NotNull(Singleton<UIController>.Instance);
     }
 
     [Fact]
