@@ -15,7 +15,17 @@ var level = new Level();
 string line;
 while (!Engine.quit && (line = Console.ReadLine()) != null)
 {
-    level.Run(line);
+    try
+    {
+        level.Run(line);
+    }
+    catch (Exception e) when (e is ArgumentException or FormatException or OverflowException)
+    {
+        // a key or a count that does not parse: nothing is played
+        Console.WriteLine("Not a command: " + line);
+        continue;
+    }
+
     Console.WriteLine(level.Status());
 }
 
