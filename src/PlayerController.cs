@@ -86,8 +86,7 @@ public class PlayerController : Singleton<PlayerController>
 
     private void Sprint()
     {
-        if ((Input.GetKey(KeyCode.LeftShift) && stamina > 0f) == true &&
-            canSprint)
+        if (Input.GetKey(KeyCode.LeftShift) && stamina > 0f && canSprint)
         {
             speed = 5;
             stamina -= 1f * Time.deltaTime;
