@@ -73,7 +73,6 @@ public class LightController : MonoBehaviour
         if (power > 0 && !Input.GetKey(KeyCode.Space))
         {
             power -= powerUse * Time.deltaTime;
-            UpdateSliderUI();
             // update slider
             UpdateSliderUI();
         }
@@ -84,7 +83,7 @@ public class LightController : MonoBehaviour
     {
         light2D.pointLightOuterAngle = power / 0.5f;
         light2D.pointLightOuterAngle = Mathf.Clamp(light2D.pointLightOuterAngle, 60, 140);
-        light2D.pointLightInnerAngle = power / 1f;
+        light2D.pointLightInnerAngle = power;
         light2D.pointLightInnerAngle = Mathf.Clamp(light2D.pointLightInnerAngle, 30, 90);
         light2D.pointLightOuterRadius = power / 10f;
         light2D.pointLightInnerRadius = power / 20f;
