@@ -143,9 +143,8 @@ public class EnemyController : MonoBehaviour
         Quaternion toRotation = Quaternion.AngleAxis(
             (Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg) - 90,
             Vector3.forward);
-        PolygonCollider2D pcl = GetComponentInChildren<PolygonCollider2D>();
         _polygonCollider2D.transform.rotation = Quaternion.Slerp(
-            pcl.transform.rotation,
+            _polygonCollider2D.transform.rotation,
             toRotation,
             rotationSpeed * Time.deltaTime);
         enemyLightControl[0].transform.rotation = Quaternion.Slerp(
