@@ -51,13 +51,7 @@ public class PuzzleBase1 : Interactable
 
     public void UpdateUI()
     {
-        text.text = currentPuzzlePieces
-                .ToString() +
-            "/" +
-            requiredPuzzlePieces.ToString() +
-            "Picture Pieces\n" +
-            "In Inventory : " +
-            Singleton<PlayerController>.Instance.puzzlePieces.ToString() +
-            "\n";
+        text.text = currentPuzzlePieces + "/" + requiredPuzzlePieces + "Picture Pieces\n" +
+            "In Inventory : " + Singleton<PlayerController>.Instance.puzzlePieces + "\n";
     }
 }
